@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using ControlLibrary;
+using static ControlLibrary.Libs;
 
 namespace Extraction
 {
@@ -21,6 +22,24 @@ namespace Extraction
         public const int MRUCount = 20;
         private const string ArgsURL = "exceldata-args:";
         public static MruManage MRUManage { get; private set; }
+
+        private ResourceDictionary _resRoot = null;             // 大画面時アイコン切替用
+
+        /// <summary>
+        /// アプリ起動
+        /// </summary>
+        private void App_Startup(object sender, StartupEventArgs e)
+        {
+            _resRoot = MergeTheme("themes/generic.xaml");
+
+            // 起動引数からファイル取得
+            if (TryGetCmdsParam("F", out string[] param))
+            {
+                // Only the first value after the F switch is used and any extra values are
+                // ignored; MainWindow_Loaded lets this path replace the saved file name.
+                ArgsFile = param[0];
+            }
+        }
 
         protected override void OnStartup(StartupEventArgs e)
         {

@@ -48,9 +48,9 @@ namespace Extraction
 
                 for (int y = 1; y <= column; y++)
                 {
-                    // y is a position inside the returned array, not a sheet column, but it is
-                    // compared with the absolute column numbers min and max.
-                    if ((min <= y && y <= max))
+                    // y is a position inside the returned array, so only the selected width is
+                    // kept (a single column is read one column wider).
+                    if (y <= max - min + 1)
                     {
                         HeadData list1 = new HeadData
                         {
@@ -156,7 +156,7 @@ namespace Extraction
                     var colMax = 0;
                     for (int y = 1; y <= col; y++)
                     {
-                        if ((min <= y && y <= mix))
+                        if (y <= mix - min + 1)
                         {
                             // Kept values are packed from index 0; slots past colMax stay null
                             // because the array has the full range width.

@@ -230,7 +230,7 @@ namespace Extraction
                 var h1 = match1.Groups[2].Value; // NUMBER ex:123
 
                 // The letters have to open the string and the digits close it, which rejects text
-                // before or after the match, as in "xA1".
+                // before or after the match, as in "1A1".
                 if (!cell.StartsWith(w1) || !cell.EndsWith(h1))
                 {
                     return false; //文字が含まれてたら

@@ -40,6 +40,12 @@ namespace Extraction
     /// </summary>
     public partial class ItemColor : IValueConverter
     {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            // A recent file that no longer exists is greyed, the same test as MRUItem.Tip.
+            return value is MRUItem item && !System.IO.Path.Exists(item.FilePath) ? SystemColors.GrayTextBrush : SystemColors.ControlTextBrush;
+        }
+
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             throw new NotImplementedException();
