@@ -58,20 +58,22 @@ namespace Extraction
         {
             var range = _sheet.Range(area);
             var arr = (object[,])Array.CreateInstance(typeof(object), new[] { range.RowCount(), range.ColumnCount() }, new[] { 1, 1 });
-            foreach (var cell in range.Cells(false))
+            for (int row = 1; row <= arr.GetLength(0); row++)
             {
-                var value = cell.Value;
-                arr[cell.Address.RowNumber - range.RangeAddress.FirstAddress.RowNumber + 1,
-                    cell.Address.ColumnNumber - range.RangeAddress.FirstAddress.ColumnNumber + 1] = value.Type switch
+                for (int col = 1; col <= arr.GetLength(1); col++)
                 {
-                    XLDataType.Number => value.GetNumber(),
-                    XLDataType.Text => value.GetText(),
-                    XLDataType.Boolean => value.GetBoolean(),
-                    XLDataType.DateTime => value.GetDateTime(),
-                    XLDataType.TimeSpan => value.GetUnifiedNumber(),
-                    XLDataType.Error => value.ToString(),
-                    _ => null,
-                };
+                    var value = range.Cell(row, col).Value;
+                    arr[row, col] = value.Type switch
+                    {
+                        XLDataType.Number => value.GetNumber(),
+                        XLDataType.Text => value.GetText(),
+                        XLDataType.Boolean => value.GetBoolean(),
+                        XLDataType.DateTime => value.GetDateTime(),
+                        XLDataType.TimeSpan => value.GetUnifiedNumber(),
+                        XLDataType.Error => value.ToString(),
+                        _ => null,
+                    };
+                }
             }
             return arr;
         }
