@@ -155,6 +155,18 @@ namespace Extraction
 			// This call stretches the last column to fill the width at startup. After this, the
 			// SizeChanged handler repeats it on every resize.
 			AdjustColumn();
+
+			if (string.IsNullOrEmpty(cmbFile.Text))
+			{
+				_ = cmbFile.Focus();
+			}
+			else
+			{
+				// The initial load runs here, once the saved column order is set and the headers
+				// are laid out, so the sort restored afterwards applies to the rows just read.
+				Load_Click(this, new());
+				SetSortColumn();							// ソート設定
+			}
 		}
 
 		/// <summary>
@@ -167,18 +179,6 @@ namespace Extraction
 			// ウィンドウ位置復元
 			Win32API.SetWindowPosition(Properties.Settings.Default.MainWindow, this, true, false);
 			HwndSource.FromHwnd(this.Handle).AddHook(new HwndSourceHook(WndProc));			// フック登録
-
-			if (string.IsNullOrEmpty(cmbFile.Text))
-			{
-				_ = cmbFile.Focus();
-			}
-			else
-			{
-				// The initial load runs here, before Loaded, so the sort restored afterwards
-				// applies to rows that have already been read.
-				Load_Click(this, new());
-				SetSortColumn();							// ソート設定
-			}
 		}
 
 		#region ウィンドウ状態、位置保存
