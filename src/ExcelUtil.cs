@@ -24,9 +24,8 @@ namespace Extraction
                 app = Activator.CreateInstance(type);
                 if (app == null) return false;
                 string ver = app.GetType().InvokeMember("Version", BindingFlags.GetProperty, null, app, null).ToString();
-                // Ordinal string comparison, so "9.0" sorts above "14.0"; only versions with the
-                // same digit count compare numerically.
-                if (ver.CompareTo(EXCEL_VERSION) < 0) return false;
+                // Compared as version numbers, so "9.0" is older than "14.0".
+                if (new Version(ver) < new Version(EXCEL_VERSION)) return false;
             }
             catch (Exception)
             {
@@ -222,15 +221,15 @@ namespace Extraction
         {
             try
             {
-                var reg = new Regex(@"([a-zA-Z]+)(\d+)");
+                var reg = new Regex(@"^([a-zA-Z]+)(\d+)$");
 
                 var match1 = reg.Match(cell);
 
                 var w1 = match1.Groups[1].Value; // ALPHABET ex:ABDA
                 var h1 = match1.Groups[2].Value; // NUMBER ex:123
 
-                // The letters have to open the string and the digits close it, which rejects text
-                // before or after the match, as in "1A1".
+                // The whole string has to be letters then digits, which rejects text before, between
+                // or after them, as in "1A1" or "A1:B1".
                 if (!cell.StartsWith(w1) || !cell.EndsWith(h1))
                 {
                     return false; //文字が含まれてたら

@@ -81,7 +81,7 @@ namespace Extraction
 			Closing += (s, e) =>
 			{
 				Properties.Settings.Default.MainWindow = Win32API.GetWindowPosition(this, "");     // ウィンドウ位置保存
-				Properties.Settings.Default.FileName = cmbFile.Text;
+				Properties.Settings.Default.FileName = cmbFile.Text.Trim('"');
 
 				// The column order and widths are saved before SaveSetting runs, so they are
 				// persisted together with the sort state.
@@ -352,8 +352,16 @@ namespace Extraction
 			SettingDlg dlg = new(Path.GetExtension(filePath).Equals(".csv", StringComparison.OrdinalIgnoreCase));
 			dlg.Owner = this;
 
-			// The sort column reference is cleared because the dialog may rebuild the columns,
-			// which leaves the old header object unused.
+			// The sort, its adorner and the sort column reference are cleared because the dialog
+			// may rebuild the columns, which leaves the old header object unused.
+			if (null != _CurSortCol)
+			{
+				if (null != _CurAdorner)
+				{
+					AdornerLayer.GetAdornerLayer(_CurSortCol).Remove(_CurAdorner);
+				}
+				listView.Items.SortDescriptions.Clear();
+			}
 			_CurSortCol = null;
 			// Headers are rebuilt only when the dialog returns false and also reports HeadUpdate.
 			if (false == dlg.ShowDialog() && dlg.HeadUpdate)
@@ -743,7 +751,7 @@ namespace Extraction
 		/// </summary>
 		public string HeadCheck(List<HeadData> list, SheetData sheet)
 		{
-			string filePath = cmbFile.Text;
+			string filePath = cmbFile.Text.Trim('"');
 			if (Path.GetExtension(filePath).Equals(".csv", StringComparison.OrdinalIgnoreCase))
 			{
 				CsvLoad csv = new();

@@ -89,11 +89,12 @@ namespace Extraction
             if (textBox == null)
                 return;
 
-            // Numeric boxes accept only digits, Back, Delete and Tab. Alpha boxes accept only the
-            // keys A to Z, which also blocks Tab and Back.
+            // Numeric boxes accept only digits (the top-row keys without Shift, which would type
+            // symbols), Back, Delete and Tab. Alpha boxes accept only the keys A to Z, which also
+            // blocks Tab and Back.
             if ((bool)textBox.GetValue(IsNumericProperty))
             {
-                if (((Key.D0 <= e.Key && e.Key <= Key.D9)  || (Key.NumPad0 <= e.Key && e.Key <= Key.NumPad9)
+                if (((Key.D0 <= e.Key && e.Key <= Key.D9 && 0 == (e.KeyboardDevice.Modifiers & ModifierKeys.Shift))  || (Key.NumPad0 <= e.Key && e.Key <= Key.NumPad9)
                     || Key.Back == e.Key || Key.Delete == e.Key || Key.Tab == e.Key))
                     e.Handled = false;
                 else
@@ -137,9 +138,9 @@ namespace Extraction
                 return string.Empty;
             if ((bool)textBox.GetValue(IsNumericProperty))
             {
-                // The text passes when it holds at least one digit, not only digits; for example
-                // "1a" passes.
-                var regex = new System.Text.RegularExpressions.Regex("[0-9]");
+                // The text passes only when it is digits alone, apart from surrounding white space
+                // that int.Parse skips; for example "1a" fails.
+                var regex = new System.Text.RegularExpressions.Regex(@"^\s*[0-9]+\s*$");
 
                 return regex.IsMatch(data) ? data : string.Empty;
             }

@@ -189,13 +189,13 @@ namespace Extraction.Properties {
                             break;
                         case "ColumData":
                             // 空要素か空要素以外か
-                            if (reader.NodeType == XmlNodeType.EndElement)
+                            if (reader.IsEmptyElement)
                                 break;
                             ReadXmlHead(reader);
                             break;
                         case "MRUFiles":
                             // 空要素か空要素以外か
-                            if (reader.NodeType != XmlNodeType.EndElement)
+                            if (!reader.IsEmptyElement)
                                 ReadXmlMRU(reader);
                             break;
                     }

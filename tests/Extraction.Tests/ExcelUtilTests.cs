@@ -28,6 +28,7 @@ namespace Extraction.Tests
             Assert.True(ExcelUtil.IsCellString("A1"));
             Assert.False(ExcelUtil.IsCellString("1A1"));
             Assert.False(ExcelUtil.IsCellString("A1x"));
+            Assert.False(ExcelUtil.IsCellString("A1:B1"));
             Assert.False(ExcelUtil.IsCellString("A0"));
         }
 
