@@ -37,7 +37,7 @@ namespace Extraction
                     throw new Exception(Properties.Resources.E_AREA);
                 }
 
-                var arr = (excel.ReadRange(area));
+                var arr = excel.ReadRange(area);
 
                 var column = arr.GetLength(1);
                 // More than 128 header columns is treated as an error.
@@ -52,12 +52,11 @@ namespace Extraction
                     // kept (a single column is read one column wider).
                     if (y <= max - min + 1)
                     {
-                        HeadData list1 = new HeadData
+                        list.Add(new HeadData
                         {
                             Content = arr[1, y]?.ToString(),
                             Width = 100
-                        };
-                        list.Add(list1);
+                        });
                     }
                 }
             }
@@ -95,8 +94,8 @@ namespace Extraction
             {
                 // When one column is chosen, the range is widened by a column, e.g. "C" reads
                 // C..D, and the bounds checks below then drop the extra column.
-                var start = ExcelUtil.ToBase26(ExcelUtil.FromBase26(maxColum) + 1);
-                ret = $"{minColum}{minLine}:{start}{maxLine}";
+                var end = ExcelUtil.ToBase26(ExcelUtil.FromBase26(maxColum) + 1);
+                ret = $"{minColum}{minLine}:{end}{maxLine}";
             }
             else
             {
@@ -143,8 +142,8 @@ namespace Extraction
                     throw new Exception(Properties.Resources.E_AREA);
                 }
 
-                var min = ExcelUtil.FromBase26(sheet.MinColum);
-                var mix = ExcelUtil.FromBase26(sheet.MaxColum);
+                var minCol = ExcelUtil.FromBase26(sheet.MinColum);
+                var maxCol = ExcelUtil.FromBase26(sheet.MaxColum);
 
                 var arr = excel.ReadRange(area);
                 var row = arr.GetLength(0);
@@ -156,7 +155,7 @@ namespace Extraction
                     var colMax = 0;
                     for (int y = 1; y <= col; y++)
                     {
-                        if (y <= mix - min + 1)
+                        if (y <= maxCol - minCol + 1)
                         {
                             // Kept values are packed from index 0; slots past colMax stay null
                             // because the array has the full range width.

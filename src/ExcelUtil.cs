@@ -75,10 +75,8 @@ namespace Extraction
             }
 
             long result = 0;
-            var chars = self.ToCharArray();
-
             var length = self.Length - 1;
-            foreach (char c in chars)
+            foreach (char c in self)
             {
                 // Subtracting 64 maps 'A'..'Z' to 1..26; any other character, including lowercase,
                 // makes the whole result 0 rather than throwing.
@@ -146,7 +144,7 @@ namespace Extraction
         /// <returns></returns>
         public static bool areaCheck(string cell1, string cell2)
         {
-            return ExcelUtil.GetCellAarea(cell1, cell2, out _, out _);
+            return ExcelUtil.GetCellArea(cell1, cell2, out _, out _);
         }
 
         /// <summary>
@@ -157,7 +155,7 @@ namespace Extraction
         /// <param name="cellW">W領域名 out</param>
         /// <param name="cellH">H領域名 out</param>
         /// <returns>true/false 成功/失敗</returns>
-        public static bool GetCellAarea(string cell1, string cell2, out string cellW, out string cellH)
+        public static bool GetCellArea(string cell1, string cell2, out string cellW, out string cellH)
         {
             cellW = "";
             cellH = "";

@@ -21,9 +21,9 @@ namespace Extraction.Tests
         [Fact]
         public void CellAreasAndCellStrings()
         {
-            Assert.True(ExcelUtil.GetCellAarea("A1", "C3", out string cellW, out string cellH));
+            Assert.True(ExcelUtil.GetCellArea("A1", "C3", out string cellW, out string cellH));
             Assert.Equal(("A1:C1", "A1:A3"), (cellW, cellH));
-            Assert.False(ExcelUtil.GetCellAarea("C3", "A1", out _, out _));
+            Assert.False(ExcelUtil.GetCellArea("C3", "A1", out _, out _));
 
             Assert.True(ExcelUtil.IsCellString("A1"));
             Assert.False(ExcelUtil.IsCellString("1A1"));
