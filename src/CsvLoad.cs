@@ -35,10 +35,10 @@ namespace Extraction
             {
                 _csvList.Clear();
                 // 対応エンコード:  Shift JIS / EUC / JIS / UTF-8
-                byte[] bff = File.ReadAllBytes(file);
+                byte[] bytes = File.ReadAllBytes(file);
                 // GetCode returns null for binary or undecidable data; the resulting exception is
                 // caught and its message returned.
-                string txt = TextCode.GetCode(bff)!.GetString(bff);
+                string txt = TextCode.GetCode(bytes)!.GetString(bytes);
                 // Empty lines are dropped, so line numbers here count only non-empty lines; a CRLF
                 // file keeps its trailing CR, which callers remove with TrimEnd.
                 _csvList.AddRange(txt!.Split('\n',System.StringSplitOptions.RemoveEmptyEntries));
@@ -61,16 +61,14 @@ namespace Extraction
                 return err;
             }
 
-            int nn = 0;
+            int lineNo = 0;
             foreach (var line in _csvList!)
             {
-                nn++;
+                lineNo++;
                 // HeadLine is 1-based; if the file has fewer non-empty lines, E_EMPTY is returned.
-                if(nn == sheet.HeadLine)
+                if(lineNo == sheet.HeadLine)
                 {
                     var split = line.TrimEnd().Split(',');
-                    List<string> x = new List<string>();
-                    x.AddRange(split);
                     // Columns are 1-based letter names, e.g. "A" = 1 and "C" = 3, giving columns 1
                     // to 3.
                     long min = ExcelUtil.FromBase26(sheet.MinColum);
@@ -78,7 +76,7 @@ namespace Extraction
                     // An empty result from ColumCheck is treated as a failed range, and a row with
                     // fewer fields than min has no headers to take.
                     if (string.IsNullOrEmpty(ExcelLoad.ColumCheck(sheet.MinColum, sheet.MaxColum, sheet.HeadLine, sheet.HeadLine)) ||
-                        x.Count < min)
+                        split.Length < min)
                     {
                         return Properties.Resources.E_AREA;
                     }
@@ -88,12 +86,11 @@ namespace Extraction
                         return Properties.Resources.E_COLUM;
                     }
                     int i = 1;
-                    foreach (var name in x)
+                    foreach (var name in split)
                     {
                         if( (min <= i) && (i <= max))
                         {
-                            HeadData data = new HeadData { Content=name, Width=100 };
-                            list.Add(data);
+                            list.Add(new HeadData { Content=name, Width=100 });
                         }
                         ++i;
                     }
@@ -124,29 +121,27 @@ namespace Extraction
             // remaining slots unset.
             int num  = (int)(max - min + 1);
 
-            int jj = 0;
+            int lineNo = 0;
             foreach (var line in _csvList!)
             {
-                jj++;
-                if (sheet.MinLine <= jj && jj <= sheet.MaxLine)
+                lineNo++;
+                if (sheet.MinLine <= lineNo && lineNo <= sheet.MaxLine)
                 {
                     // Fields are split on every comma, with no handling of quoted fields.
                     var split = line.TrimEnd().Split(',');
-                    List<string> x = new List<string>();
-                    x.AddRange(split);
 
                     // 本体
-                    int n1 = 1;
-                    int n2 = 0;
+                    int column = 1;
+                    int slot = 0;
                     ColumData columData = new ColumData(num);
-                    foreach (var it in x)
+                    foreach (var it in split)
                     {
-                        if (min <= n1 && n1 <= max)
+                        if (min <= column && column <= max)
                         {
-                            columData.DIM[n2] = it;
-                            n2++;
+                            columData.DIM[slot] = it;
+                            slot++;
                         }
-                        ++n1;
+                        ++column;
                     }
                     MainWindow.vListData.Add( columData);
                 }

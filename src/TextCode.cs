@@ -17,7 +17,7 @@ namespace Extraction
             byte c1, c2, c3, c4;
 
             // バイナリ ファイル
-            bool b2 = false;
+            bool binary = false;
             for (int i = 0; i < max; ++i)
             {
                 c1 = bytes[i];
@@ -26,7 +26,7 @@ namespace Extraction
                 // little-endian text.
                 if (c1 <= 0x06 || c1 == 0x7f || c1 == 0xff)
                 {
-                    b2 = true;
+                    binary = true;
                     // Returns at the first such zero pair, so a UTF-16 file is reported even if
                     // other binary-looking bytes come later.
                     if (c1 == 0x00 && i < max - 1 && bytes[i + 1] <= 0x7f)
@@ -35,13 +35,13 @@ namespace Extraction
                     }
                 }
             }
-            if (b2)
+            if (binary)
             {
                 return null;
             }
 
             // US-ASCII か
-            bool b3 = true;
+            bool ascii = true;
             for (int i = 0; i < max; ++i)
             {
                 c1 = bytes[i];
@@ -49,11 +49,11 @@ namespace Extraction
                 // reported as ASCII.
                 if (c1 == 0x1b || 0x80 <= c1)
                 {
-                    b3 = false;
+                    ascii = false;
                     break;
                 }
             }
-            if (b3)
+            if (ascii)
             {
                 return Encoding.ASCII;
             }
@@ -108,9 +108,9 @@ namespace Extraction
             //-----------------------------------------------------
 
             // Shift JIS
-            int count1 = 0;
-            int count2 = 0;
-            int count3 = 0;
+            int sjis = 0;
+            int euc = 0;
+            int utf8 = 0;
 
             // SJIS漢字(2byte)
             for (int i = 0; i < max - 1; ++i)
@@ -122,7 +122,7 @@ namespace Extraction
                 {
                     if ((0x40 <= c2 && c2 <= 0x7E) || (0x80 <= c2 && c2 <= 0xFC))
                     {
-                        count1 += 2;
+                        sjis += 2;
                         // Skipping the trail byte keeps the scan aligned on character boundaries.
                         i++;    //全角文字分余計に進める
                     }
@@ -138,7 +138,7 @@ namespace Extraction
                 if (((0xA1 <= c1 && c1 <= 0xFE) && (0xA1 <= c2 && c2 <= 0xFE)) ||
                     (c1 == 0x8E && (0xA1 <= c2 && c2 <= 0xDF)))
                 {
-                    count2 += 2;
+                    euc += 2;
                     i++;    //全角文字分余計に進める
                 }
                 else if (i < max - 2)
@@ -149,7 +149,7 @@ namespace Extraction
                     // matched at this position.
                     if (c1 == 0x8F && (0xA1 <= c2 && c2 <= 0xFE) && (0xA1 <= c3 && c3 <= 0xFE))
                     {
-                        count2 += 3;
+                        euc += 3;
                         i += 2; //全角文字分余計に進める
                     }
                 }
@@ -163,7 +163,7 @@ namespace Extraction
 
                 if ((0xC0 <= c1 && c1 <= 0xDF) && (0x80 <= c2 && c2 <= 0xBF))
                 {
-                    count3 += 2;
+                    utf8 += 2;
                     i++; //全角文字分余計に進める
                 }
                 else if (i < max - 2)
@@ -172,7 +172,7 @@ namespace Extraction
 
                     if ((0xE0 <= c1 && c1 <= 0xEF) && (0x80 <= c2 && c2 <= 0xBF) && (0x80 <= c3 && c3 <= 0xBF))
                     {
-                        count3 += 3;
+                        utf8 += 3;
                         i += 2; //全角文字分余計に進める
                     }
                 }
@@ -180,15 +180,15 @@ namespace Extraction
 
             // Each test is a strict comparison, so a tie between the leading counts, or all counts
             // at zero, falls through to null.
-            if (count2 > count1 && count2 > count3)
+            if (euc > sjis && euc > utf8)
             {
                 return Encoding.GetEncoding(51932);   // EUC-JP
             }
-            else if (count1 > count2 && count1 > count3)
+            else if (sjis > euc && sjis > utf8)
             {
                 return Encoding.GetEncoding(932);     // Shift JIS
             }
-            else if (count3 > count2 && count3 > count1)
+            else if (utf8 > euc && utf8 > sjis)
             {
                 return Encoding.UTF8;
             }
