@@ -52,8 +52,8 @@ namespace Extraction
 
             // コマンドライン引数の解析
             string arg1 = string.Empty;
-            string arg2 = string.Empty;
-            bool wild_card = false;
+            string culture = string.Empty;
+            bool docNext = false;
 
             // Arguments are read in order: "/doc" arms a flag so that only the next non-switch
             // argument is taken as the document file, and only if that file exists.
@@ -62,34 +62,34 @@ namespace Extraction
                 switch( arg.ToLower())
                 {
                 case "/doc":
-                    wild_card = true;
+                    docNext = true;
                     break;
-                // If both "/ja" and "/en" are given, the later one wins; with neither, arg2 stays
+                // If both "/ja" and "/en" are given, the later one wins; with neither, culture stays
                 // empty and culture selection falls to Language.SetCultureInfo.
                 case "/ja":
-                    arg2 = "ja-JP";
+                    culture = "ja-JP";
                     break;
                 case "/en":
-                    arg2 = "en-US";
+                    culture = "en-US";
                     break;
                 default:
                     // A plain argument not preceded by "/doc" is ignored, and the flag is cleared
                     // after one use even when the file is missing.
-                    if(wild_card)
+                    if(docNext)
                     {
                         // ドキュメントファイルが存在するか
                         if (File.Exists(arg))
                         {
                             ArgsFile = arg;
                         }
-                        wild_card = false;
+                        docNext = false;
                     }
                     break;
                 }
             }
 
             // リソースマネージャーから文字列取得
-            Extraction.Properties.Resources.Culture = Language.SetCultureInfo(arg2);
+            Extraction.Properties.Resources.Culture = Language.SetCultureInfo(culture);
 
             // ダークモードを有効にする (dll hook)
             ColorTheme.DllHook(false);
@@ -148,7 +148,7 @@ namespace Extraction
         {
             // アセンブリのバージョン情報
             Version ver = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
-            VersionInfo i = new VersionInfo
+            VersionInfo info = new VersionInfo
             {
                 Title    = $"{Extraction.Properties.Resources.AppName} Version {ver.Major}.{ver.Minor}",
                 Version  = ver.Major + ver.Minor / 10.0,
@@ -156,7 +156,7 @@ namespace Extraction
                 Copyright= "Copyright 2023-2024.",
                 IconImage= new BitmapImage(new Uri("pack://application:,,,/Resources/Extraction.ico")),
             };
-            (new AboutDialog(i)).Show3( hwnd);
+            (new AboutDialog(info)).Show3( hwnd);
         }
     }
 }

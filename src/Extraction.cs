@@ -38,7 +38,7 @@ namespace Extraction
     /// <summary>
     /// TextBlockのボーダーに一致させる
     /// </summary>
-    public partial class ItemColor : IValueConverter
+    public class ItemColor : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {

@@ -5,9 +5,9 @@ namespace Extraction
 {
     public class MRUItem
     {
-        public MRUItem(string str)
+        public MRUItem(string path)
         {
-            FilePath = str;
+            FilePath = path;
         }
 
         public string FilePath { get; private set; }
@@ -25,7 +25,7 @@ namespace Extraction
                         Content = Properties.Resources.E_FILE
                     };
                 }
-                return null; ;
+                return null;
             }
         }
     }

@@ -271,7 +271,7 @@ namespace Extraction
 				return true;
 			}
 
-			System.ComponentModel.ListSortDirection orderBy = "0" == sort[1] ? ListSortDirection.Ascending : ListSortDirection.Descending;
+			ListSortDirection orderBy = "0" == sort[1] ? ListSortDirection.Ascending : ListSortDirection.Descending;
 
 			GridViewColumnHeader headSort = null;
 			foreach (var gridColumn in _gridColumns)
@@ -444,11 +444,11 @@ namespace Extraction
 			SystemMenu.PlacementTarget = this;
 			// When the window is maximized, only Restore is enabled, and Move, Size and Maximize
 			// are disabled, matching the standard system menu.
-			bool isOpen = WindowState.Maximized == WindowState;
-			(SystemMenu.Items[0] as MenuItem).IsEnabled = isOpen;
-			(SystemMenu.Items[1] as MenuItem).IsEnabled = !isOpen;
-			(SystemMenu.Items[2] as MenuItem).IsEnabled = !isOpen;
-			(SystemMenu.Items[4] as MenuItem).IsEnabled = !isOpen;
+			bool isMaximized = WindowState.Maximized == WindowState;
+			(SystemMenu.Items[0] as MenuItem).IsEnabled = isMaximized;
+			(SystemMenu.Items[1] as MenuItem).IsEnabled = !isMaximized;
+			(SystemMenu.Items[2] as MenuItem).IsEnabled = !isMaximized;
+			(SystemMenu.Items[4] as MenuItem).IsEnabled = !isMaximized;
 
 
 			// MRU項目をクリア
@@ -667,11 +667,11 @@ namespace Extraction
 		}
 		#endregion
 
-		private GridViewColumn SetColumHead(int order, HeadData data, int heigh = 26)
+		private GridViewColumn SetColumHead(int order, HeadData data, int height = 26)
 		{
 			// The tag and binding path have the form "DIM[n]" where n is the position in the
 			// settings list. columData parses this same text back.
-			string bindText = string.Format($"DIM[{order}]");
+			string bindText = $"DIM[{order}]";
 
 			var Ghead = new GridViewColumn()
 			{
@@ -680,22 +680,22 @@ namespace Extraction
 
 			// Textブロック
 			var textFactory = new FrameworkElementFactory(typeof(Emoji.Wpf.TextBlock));
-			var textTextb = new Binding(bindText);
-			textFactory.SetBinding(Emoji.Wpf.TextBlock.TextProperty, textTextb);
-			textFactory.SetBinding(FrameworkElement.ToolTipProperty, textTextb);
+			var textBinding = new Binding(bindText);
+			textFactory.SetBinding(Emoji.Wpf.TextBlock.TextProperty, textBinding);
+			textFactory.SetBinding(FrameworkElement.ToolTipProperty, textBinding);
 
 			textFactory.SetValue(HorizontalAlignmentProperty, HorizontalAlignment.Left);
 			textFactory.SetValue(VerticalAlignmentProperty, VerticalAlignment.Center);
 			textFactory.SetValue(MarginProperty, new Thickness(6, 0, 7, 0));
 
 			// 表示コントロール
-			var multi = new Binding()
+			var colorBinding = new Binding()
 			{
 				Converter = _ColmColor,
 				ConverterParameter = bindText,
 			};
 			var factory = new FrameworkElementFactory(typeof(Grid));
-			factory.SetBinding(Grid.BackgroundProperty, multi);
+			factory.SetBinding(Grid.BackgroundProperty, colorBinding);
 			// The negative margins stretch the background Grid past the cell padding so the
 			// converter's colour fills the whole cell.
 			factory.SetValue(FrameworkElement.MarginProperty, new Thickness(-3, -13, -8, -12));
@@ -709,8 +709,8 @@ namespace Extraction
 			{
 				Tag = bindText,
 				Content = data.Content,
-				Height = heigh,
-				ContextMenu = this.FindResource("popHead") as System.Windows.Controls.ContextMenu,
+				Height = height,
+				ContextMenu = this.FindResource("popHead") as ContextMenu,
 			};
 			Ghead.Header = gridheader;
 

@@ -156,16 +156,16 @@
                 // for the call and switched back afterwards so the boxes keep showing numbers.
                 if (_csvMode)
                     sheetData.ConvColum(false);
-                string strMessag = (Application.Current.MainWindow as MainWindow).HeadCheck(_headList, sheetData);
+                string message = (Application.Current.MainWindow as MainWindow).HeadCheck(_headList, sheetData);
                 if (_csvMode)
                     sheetData.ConvColum(true);
 
                 // A non-empty message means the header could not be read, so nothing is saved and
                 // the dialog stays open.
-                if (!string.IsNullOrEmpty(strMessag))
+                if (!string.IsNullOrEmpty(message))
                 {
                     // Excel読み込み中にエラー
-                    MsgBox.Show(this, strMessag, Properties.Resources.AppName, MessageBoxButton.OK, MessageBoxImage.Warning);
+                    MsgBox.Show(this, message, Properties.Resources.AppName, MessageBoxButton.OK, MessageBoxImage.Warning);
                     return false;
                 }
                 HeadUpdate = true;

@@ -51,13 +51,13 @@ namespace Extraction
             if (textBox == null)
                 return;
             // ハンドラ削除
-            textBox.KeyDown -= (OnKeyDown);
-            textBox.TextChanged -= (OnTextChanged);
+            textBox.KeyDown -= OnKeyDown;
+            textBox.TextChanged -= OnTextChanged;
             if ((bool)e.NewValue)
             {
                 //ハンドラ追加
-                textBox.KeyDown += (OnKeyDown);
-                textBox.TextChanged += (OnTextChanged);
+                textBox.KeyDown += OnKeyDown;
+                textBox.TextChanged += OnTextChanged;
                 // The paste handler is added but never removed, so pasting stays filtered even
                 // after the flag is cleared.
                 DataObject.AddPastingHandler(textBox, TextBoxPastingEventHandler);

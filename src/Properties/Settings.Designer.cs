@@ -61,7 +61,7 @@ namespace Extraction.Properties {
 
             XmlWriterSettings setting = new XmlWriterSettings();
             setting.Indent = true;
-            setting.IndentChars = ("    ");
+            setting.IndentChars = "    ";
 
             try
             {
@@ -225,7 +225,6 @@ namespace Extraction.Properties {
         /// </summary>
         private void ReadXmlHead(XmlReader reader)
         {
-            int index = 0;
             while (reader.Read())
             {
                 if (reader.NodeType == XmlNodeType.EndElement && reader.Name == "ColumData")
@@ -254,7 +253,6 @@ namespace Extraction.Properties {
                             }
                         }
                     }
-                    index++;
                 }
             }
         }
@@ -270,7 +268,7 @@ namespace Extraction.Properties {
             foreach (var file in MRUList)
             {
                 writer.WriteElementString("File", file.FilePath);
-                if (20 < ++index)
+                if (App.MRUCount < ++index)
                     break;
             }
             writer.WriteEndElement();
