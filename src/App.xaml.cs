@@ -64,8 +64,8 @@ namespace Extraction
                 case "/doc":
                     docNext = true;
                     break;
-                // If both "/ja" and "/en" are given, the later one wins; with neither, culture stays
-                // empty and culture selection falls to Language.SetCultureInfo.
+                // If both "/ja" and "/en" are given, the later one wins; with neither, culture
+                // stays empty and culture selection falls to Language.SetCultureInfo.
                 case "/ja":
                     culture = "ja-JP";
                     break;
